@@ -43,7 +43,10 @@ namespace R2N2
 
         private void FactDisplay_FormClosing(object sender, FormClosingEventArgs e)
         {
-            main.Exit_App();
+            if (e.CloseReason != CloseReason.ApplicationExitCall)
+            {
+                main.Exit_App();
+            }
         }
 
         /// <summary>

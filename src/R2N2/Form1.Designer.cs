@@ -33,9 +33,7 @@ namespace R2N2
             lblUser.Text = user;
 
             GetUserId();
-            action.UserId = userId;
             evnt.Id = 0;
-            evnt.UserId = action.UserId;
             this.WindowState = FormWindowState.Minimized;
             Init_Timer();
 
@@ -44,7 +42,8 @@ namespace R2N2
         private async void GetUserId()
         {
             userId = await ApiRepos.GetUserIDAsync(EncryptionSvc.EncryptString(Globals.GetCryKey(), user));
-            
+            action.UserId = userId;
+            evnt.UserId = action.UserId;
         }
 
         private String getUser()
@@ -228,6 +227,7 @@ namespace R2N2
             if (ignored == true)
             {
                 action.Ignored = true;
+                action.EventId = evnt.Id;
                 action.DateCreated = DateTime.Now;
 
                 if (evnt.Id != 0)

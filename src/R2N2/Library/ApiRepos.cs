@@ -12,7 +12,7 @@ namespace R2N2.Library
     {
         static int customerID = 1;
 
-        static string api_uri = "http://www.notifier-api.example/api/";
+        static string api_uri = Environment.GetEnvironmentVariable("NOTIFIER_API_URI") ?? "http://www.notifier-api.example/api/";
 
         static HttpClient client = new HttpClient();
 
