@@ -1,0 +1,94 @@
+using System.Security.Principal;
+using R2N2.Models;
+using Xunit;
+using Stand = NotifierApi.Program;
+
+namespace R2N2.Tests
+{
+    [Collection("Api")]
+    public class Form1Tests
+    {
+        static List<Factoid> Facts => (List<Factoid>)typeof(Form1).GetField("facts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+
+        // Starts a Form1 and waits for its user id and factoids; then a tick of the tip timer records an Event.
+        static (App app, Event evnt) Tip()
+        {
+            var app = new App();
+            App.WaitFor(() => app.Get<int>("userId") != 0 && Facts.Count == 3);
+            app.Call("myTimer_Tick", null, EventArgs.Empty);
+            var evnt = app.Get<Event>("evnt");
+            App.WaitFor(() => evnt.Id != 0);
+            Assert.Equal(app.Get<int>("userId"), (int)Stand.Events[evnt.Id - 1]["UserId"]);
+            return (app, evnt);
+        }
+
+        [Fact]
+        public void StartShowsTheUserAndTheTrayClickShowsTheWindow()
+        {
+            var app = new App();
+
+            Assert.Equal(WindowsIdentity.GetCurrent().Name, app.Control<Label>("lblUser").Text);
+            app.Call("notifyIcon1_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            Assert.Equal((FormWindowState.Normal, true), (app.Form.WindowState, app.Form.ShowInTaskbar));
+            app.Close();
+        }
+
+        [Fact]
+        public void TimerSettingsAreSavedAndReadAtTheNextStart()
+        {
+            var app = new App();
+            app.Do(() =>
+            {
+                app.Control<NumericUpDown>("nudTiming").Value = 250;
+                app.Control<Button>("btnGo").PerformClick();
+            });
+            app.Close();
+            Assert.Equal("{\"myTime\": 250}", File.ReadAllText("SavedTime.json"));
+
+            app = new App();
+            Assert.Equal(250, app.Control<NumericUpDown>("nudTiming").Value);
+            app.Close();
+            File.Delete("SavedTime.json");
+        }
+
+        [Fact]
+        public void ClickedTipRecordsTheAnswerAndOpensTheFact()
+        {
+            var (app, evnt) = Tip();
+            int actions = Stand.UserActions.Count;
+
+            app.Call("notifyIcon1_BalloonTipClicked", null, EventArgs.Empty);
+
+            App.WaitFor(() => Stand.UserActions.Count > actions);
+            var action = Stand.UserActions.Last();
+            var fact = Facts[app.Get<int>("i")];
+            Assert.Equal((true, evnt.Id, fact.Id, app.Get<int>("userId")), ((bool)action["ClickedAnswer"], (int)action["EventId"], (int)action["FactId"], (int)action["UserId"]));
+            var shown = Application.OpenForms.OfType<FactDisplay>().Single();
+            Assert.Equal((fact.Question, fact.Answer), (shown.Text, shown.Controls["txtFact"].Text));
+            app.Do(shown.Close);
+            Assert.True(app.Ended(10));
+        }
+
+        [Fact]
+        public void IgnoredTipIsRecordedAndEndsTheProgram()
+        {
+            var (app, evnt) = Tip();
+
+            Assert.True(app.Ended(20));
+
+            var action = Stand.UserActions.Last();
+            Assert.Equal((true, evnt.Id), ((bool)action["Ignored"], (int)action["EventId"]));
+        }
+
+        [Fact]
+        public void ClosingTheFactWindowEndsTheProgram()
+        {
+            var app = new App();
+
+            app.Do(() => new FactDisplay(new Factoid { Question = "Q?", Answer = "A." }, new UserAction(), app.Form).Show());
+            app.Do(Application.OpenForms.OfType<FactDisplay>().Single().Close);
+
+            Assert.True(app.Ended(10));
+        }
+    }
+}
