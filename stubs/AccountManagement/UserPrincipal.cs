@@ -7,6 +7,6 @@ namespace System.DirectoryServices.AccountManagement
     {
         public static UserPrincipal Current { get; } = new UserPrincipal();
 
-        public string DisplayName { get; set; }
+        public string DisplayName { get; }
     }
 }

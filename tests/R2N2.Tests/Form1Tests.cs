@@ -8,13 +8,11 @@ namespace R2N2.Tests
     [Collection("Api")]
     public class Form1Tests
     {
-        static List<Factoid> Facts => (List<Factoid>)typeof(Form1).GetField("facts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-
         // Starts a Form1 and waits for its user id and factoids; then a tick of the tip timer records an Event.
         static (App app, Event evnt) Tip()
         {
             var app = new App();
-            App.WaitFor(() => app.Get<int>("userId") != 0 && Facts.Count == 3);
+            App.WaitFor(() => app.Get<int>("userId") != 0 && app.Get<List<Factoid>>("facts").Count == 3);
             app.Call("myTimer_Tick", null, EventArgs.Empty);
             var evnt = app.Get<Event>("evnt");
             App.WaitFor(() => evnt.Id != 0);
@@ -61,7 +59,7 @@ namespace R2N2.Tests
 
             App.WaitFor(() => Stand.UserActions.Count > actions);
             var action = Stand.UserActions.Last();
-            var fact = Facts[app.Get<int>("i")];
+            var fact = app.Get<List<Factoid>>("facts")[app.Get<int>("i")];
             Assert.Equal((true, evnt.Id, fact.Id, app.Get<int>("userId")), ((bool)action["ClickedAnswer"], (int)action["EventId"], (int)action["FactId"], (int)action["UserId"]));
             var shown = Application.OpenForms.OfType<FactDisplay>().Single();
             Assert.Equal((fact.Question, fact.Answer), (shown.Text, shown.Controls["txtFact"].Text));
