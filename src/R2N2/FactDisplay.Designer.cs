@@ -33,7 +33,7 @@ namespace R2N2
         {
             userAction.ClickedLink = true;
             userAction.DateCreated = DateTime.Now;
-            main.SaveUserAction(userAction).Wait(TimeSpan.FromMilliseconds(500));
+            await main.SaveUserAction(userAction);
             System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo
             {
                 FileName = factoid.Link,

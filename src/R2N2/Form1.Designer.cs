@@ -66,7 +66,7 @@ namespace R2N2
             return user;
         }
 
-        private async void SaveEvent()
+        private async Task SaveEvent()
         {
             evnt.DateCreated = DateTime.Now;
             evnt.Id = await ApiRepos.SaveEventAsync(evnt);
@@ -136,23 +136,24 @@ namespace R2N2
             }
             else
             {
+                myTimer.Stop();
                 MessageBox.Show("No facts were loaded.", "Alert");
+                myTimer.Start();
             }
         }
 
-        private void ShowTip()
+        private async void ShowTip()
         {
+            myTimer.Stop();
             i = rnd.Next(0, facts.Count);
 
-            SaveEvent();
+            await SaveEvent();
             ResetUserAction();
             action.EventId = evnt.Id;
             action.FactId = facts[i].Id;
             action.DateCreated = DateTime.Now;
             notifyIcon1.Visible = true;
             notifyIcon1.ShowBalloonTip(5000, "Did you know?", facts[i].Question, ToolTipIcon.None);
-
-            myTimer.Stop();
         }
 
         private void btnGo_Click(object sender, EventArgs e)
@@ -199,7 +200,7 @@ namespace R2N2
             action.Ignored = false;
             ignored = false;
             action.ClickedAnswer = true;
-            SaveUserAction(action).Wait(TimeSpan.FromMilliseconds(500));
+            await SaveUserAction(action);
 
             Form fact = new FactDisplay(facts[i], action, this);
             ignored = true;       
@@ -222,7 +223,7 @@ namespace R2N2
 
         }
 
-        private static async void SetIgnored()
+        private static async Task SetIgnored()
         {
             if (ignored == true)
             {
@@ -232,7 +233,7 @@ namespace R2N2
 
                 if (evnt.Id != 0)
                 {
-                    ApiRepos.SaveUserActionAsync(action).Wait(TimeSpan.FromMilliseconds(500));
+                    await ApiRepos.SaveUserActionAsync(action);
                 }
             }
         }
@@ -257,9 +258,9 @@ namespace R2N2
             action.Ignored = true;
         }
 
-        private void notifyIcon1_BalloonTipClosed(object sender, EventArgs e)
+        private async void notifyIcon1_BalloonTipClosed(object sender, EventArgs e)
         {
-            SetIgnored();
+            await SetIgnored();
             myTimer.Stop();
             Exit_App();
         }

@@ -8,14 +8,18 @@ namespace R2N2.Tests
     [Collection("Api")]
     public class Form1Tests
     {
-        // Starts a Form1 and waits for its user id and factoids; then a tick of the tip timer records an Event.
+        // Starts a Form1 and waits for its user id and factoids; then a tick of the tip timer records an Event,
+        // slowly, and the tip shows once the Event is recorded.
         static (App app, Event evnt) Tip()
         {
             var app = new App();
             App.WaitFor(() => app.Get<int>("userId") != 0 && app.Get<List<Factoid>>("facts").Count == 3);
+            var shown = app.Forms();
+            Api.Hold(1);
             app.Call("myTimer_Tick", null, EventArgs.Empty);
+            App.WaitFor(() => app.Forms().Except(shown).Any(f => f.GetType().Name == "BalloonWindow"));
             var evnt = app.Get<Event>("evnt");
-            App.WaitFor(() => evnt.Id != 0);
+            Assert.NotEqual(0, evnt.Id);
             Assert.Equal(app.Get<int>("userId"), (int)Stand.Events[evnt.Id - 1]["UserId"]);
             return (app, evnt);
         }
@@ -57,12 +61,15 @@ namespace R2N2.Tests
 
             app.Call("notifyIcon1_BalloonTipClicked", null, EventArgs.Empty);
 
-            App.WaitFor(() => Stand.UserActions.Count > actions);
+            App.WaitFor(() => app.Forms().OfType<FactDisplay>().Any());
+            Assert.Equal(actions + 1, Stand.UserActions.Count);
             var action = Stand.UserActions.Last();
             var fact = app.Get<List<Factoid>>("facts")[app.Get<int>("i")];
             Assert.Equal((true, evnt.Id, fact.Id, app.Get<int>("userId")), ((bool)action["ClickedAnswer"], (int)action["EventId"], (int)action["FactId"], (int)action["UserId"]));
-            var shown = Application.OpenForms.OfType<FactDisplay>().Single();
-            Assert.Equal((fact.Question, fact.Answer), (shown.Text, shown.Controls["txtFact"].Text));
+            var shown = app.Forms().OfType<FactDisplay>().Single();
+            (string, string) texts = default;
+            app.Do(() => texts = (shown.Text, shown.Controls["txtFact"].Text));
+            Assert.Equal((fact.Question, fact.Answer), texts);
             app.Do(shown.Close);
             Assert.True(app.Ended(10));
         }
@@ -71,9 +78,13 @@ namespace R2N2.Tests
         public void IgnoredTipIsRecordedAndEndsTheProgram()
         {
             var (app, evnt) = Tip();
+            int actions = Stand.UserActions.Count;
+            Api.Hold(12);
 
-            Assert.True(app.Ended(20));
+            // The tip times out after 10 s; the program ends once the slow API has the Ignored action.
+            Assert.True(app.Ended(30));
 
+            Assert.Equal(actions + 1, Stand.UserActions.Count);
             var action = Stand.UserActions.Last();
             Assert.Equal((true, evnt.Id), ((bool)action["Ignored"], (int)action["EventId"]));
         }

@@ -20,6 +20,14 @@ namespace R2N2.Tests
         public void Start() => listener = NotifierApi.Program.Start(Port);
 
         public void Stop() => listener.Stop();
+
+        // A slow API: the stand-in answers nothing for the given seconds.
+        public static void Hold(int seconds)
+        {
+            var held = new ManualResetEventSlim();
+            new Thread(() => { lock (NotifierApi.Program.Users) { held.Set(); Thread.Sleep(seconds * 1000); } }).Start();
+            held.Wait();
+        }
     }
 
     [CollectionDefinition("Api")]
@@ -71,6 +79,14 @@ namespace R2N2.Tests
         public T Get<T>(string field) => (T)typeof(Form1).GetField(field, Any).GetValue(Form);
 
         public T Control<T>(string name) where T : Control => (T)Form.Controls.Find(name, true)[0];
+
+        // The open forms, Mono's balloon tips among them.
+        public Form[] Forms()
+        {
+            Form[] forms = null!;
+            Do(() => forms = Application.OpenForms.Cast<Form>().ToArray());
+            return forms;
+        }
 
         public bool Ended(int seconds) => ended.Wait(seconds * 1000);
 

@@ -33,7 +33,7 @@ namespace ZalreNia.Library
                 System.IO.File.WriteAllText(fileName, JsonConvert.SerializeObject(facts));
             }
 
-            return false;
+            return facts != null;
         }
 
         public static List<Factoid> GetFactoidsFromFile()
