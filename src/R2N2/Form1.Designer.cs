@@ -228,7 +228,6 @@ namespace R2N2
             if (ignored == true)
             {
                 action.Ignored = true;
-                action.EventId = evnt.Id;
                 action.DateCreated = DateTime.Now;
 
                 if (evnt.Id != 0)
