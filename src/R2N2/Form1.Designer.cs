@@ -8,12 +8,12 @@ namespace R2N2
 {
     public class Form1 : Form
     {
-        private static System.Collections.Generic.List<R2N2.Models.Factoid> facts = new List<R2N2.Models.Factoid>();
-        private static int i = 0;
-        private static R2N2.Models.UserAction action = new R2N2.Models.UserAction();
-        private static R2N2.Models.Event evnt = new R2N2.Models.Event();
+        private static List<Factoid> facts = new List<Factoid>();
+        private static int factIndex = 0;
+        private static UserAction action = new UserAction();
+        private static Event evnt = new Event();
         private System.Windows.Forms.Timer myTimer = new System.Windows.Forms.Timer();
-        private System.Random rnd = new System.Random();
+        private Random rnd = new Random();
         private static bool ignored = true;
         private int myTime;
         private string user = "";
@@ -145,15 +145,15 @@ namespace R2N2
         private async void ShowTip()
         {
             myTimer.Stop();
-            i = rnd.Next(0, facts.Count);
+            factIndex = rnd.Next(0, facts.Count);
 
             await SaveEvent();
             ResetUserAction();
             action.EventId = evnt.Id;
-            action.FactId = facts[i].Id;
+            action.FactId = facts[factIndex].Id;
             action.DateCreated = DateTime.Now;
             notifyIcon1.Visible = true;
-            notifyIcon1.ShowBalloonTip(5000, "Did you know?", facts[i].Question, ToolTipIcon.None);
+            notifyIcon1.ShowBalloonTip(5000, "Did you know?", facts[factIndex].Question, ToolTipIcon.None);
         }
 
         private void btnGo_Click(object sender, EventArgs e)
@@ -202,9 +202,9 @@ namespace R2N2
             action.ClickedAnswer = true;
             await SaveUserAction(action);
 
-            Form fact = new FactDisplay(facts[i], action, this);
+            Form fact = new FactDisplay(facts[factIndex], action, this);
             ignored = true;       
-            fact.Text = facts[i].Question;
+            fact.Text = facts[factIndex].Question;
             myTimer.Stop();
             fact.Show();
         }
@@ -213,7 +213,7 @@ namespace R2N2
         {
             System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo
             {
-                FileName = facts[i].Link,
+                FileName = facts[factIndex].Link,
                 UseShellExecute = true
             });
         }

@@ -64,7 +64,7 @@ namespace R2N2.Tests
             App.WaitFor(() => app.Forms().OfType<FactDisplay>().Any());
             Assert.Equal(actions + 1, Stand.UserActions.Count);
             var action = Stand.UserActions.Last();
-            var fact = app.Get<List<Factoid>>("facts")[app.Get<int>("i")];
+            var fact = app.Get<List<Factoid>>("facts")[app.Get<int>("factIndex")];
             Assert.Equal((true, evnt.Id, fact.Id, app.Get<int>("userId")), ((bool)action["ClickedAnswer"], (int)action["EventId"], (int)action["FactId"], (int)action["UserId"]));
             var shown = app.Forms().OfType<FactDisplay>().Single();
             (string, string) texts = default;
