@@ -91,16 +91,14 @@ namespace R2N2
                 //Reading text from file  
                 var jsonString = ReadJson("SavedTime.json");
 
-                MyTime time = new MyTime();
-
-                time = JsonConvert.DeserializeObject<MyTime>(jsonString);
+                MyTime time = JsonConvert.DeserializeObject<MyTime>(jsonString);
                 myTime = time.myTime;
-                this.nudTiming.Value = int.Parse(time.myTime.ToString());
+                this.nudTiming.Value = time.myTime;
 
             }
             else
             {
-                myTime = int.Parse(this.nudTiming.Value.ToString());
+                myTime = (int)this.nudTiming.Value;
             }
         }
 
@@ -158,7 +156,7 @@ namespace R2N2
 
         private void btnGo_Click(object sender, EventArgs e)
         {
-            myTime = int.Parse(this.nudTiming.Value.ToString());
+            myTime = (int)this.nudTiming.Value;
 
             string json = "{\"myTime\": " + myTime.ToString() + "}";
 
@@ -176,15 +174,10 @@ namespace R2N2
 
         private string ReadJson(string fileName)
         {
-            string jsonString = "";
-
             using (StreamReader sr = new StreamReader(fileName))
             {
-                jsonString = sr.ReadToEnd();
-                sr.Close();
+                return sr.ReadToEnd();
             }
-
-            return jsonString;
         }
 
         private void notifyIcon1_MouseClick(object sender, MouseEventArgs e)
@@ -225,7 +218,7 @@ namespace R2N2
 
         private static async Task SetIgnored()
         {
-            if (ignored == true)
+            if (ignored)
             {
                 action.Ignored = true;
                 action.DateCreated = DateTime.Now;

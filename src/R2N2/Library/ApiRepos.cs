@@ -125,14 +125,12 @@ namespace R2N2.Library
         {
             AddApiKeyHeader();
 
-            Wake wakeObj = new Wake();
-
             try
             {
                 HttpResponseMessage response = await client.GetAsync(api_uri + "WakeDb");
                 if (response.IsSuccessStatusCode)
                 {
-                    string i = await response.Content.ReadAsStringAsync();
+                    await response.Content.ReadAsStringAsync();
                     return true;
                 }
             }

@@ -21,7 +21,7 @@ namespace ZalreNia.Library
         }
         public static bool SaveFactoidsToFile(List<Factoid> facts)
         {
-            string path = JsonPath.ToString() + "/data/";
+            string path = JsonPath + "/data/";
             string fileName = path + "facts.json";
 
             if (facts != null)
@@ -40,7 +40,7 @@ namespace ZalreNia.Library
         {
             List<Factoid> factoids = new List<Factoid>();
 
-            string path = JsonPath.ToString() + "/data/";
+            string path = JsonPath + "/data/";
             string fileName = path + "facts.json";
 
             if (System.IO.Directory.Exists(path) && File.Exists(fileName))
